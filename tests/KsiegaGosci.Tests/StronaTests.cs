@@ -100,6 +100,11 @@ namespace KsiegaGosci.Tests
                 Zatrzymaj(serwer);
                 serwer = Uruchom();
                 Assert.Equal(wpisy, Wpisy(Wyślij("GET")));
+
+                string plik = Path.Combine(katalog, @"d:\Wpisy.xml");
+                File.Delete(plik);
+                Directory.CreateDirectory(plik);    // katalog w miejscu pliku XML: zapis się nie uda
+                Assert.Contains("<B>Błąd: wpisu nie udało się zapisać do pliku.</B>", Dodaj(Wyślij("GET"), "Ela", "Niezapisany"));
             }
             finally
             {

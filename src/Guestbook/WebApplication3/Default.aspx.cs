@@ -26,15 +26,18 @@ namespace KsiegaGosci
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            bool zapisano = true;
             if ((TextBox1.Text != "") && (TextBox2.Text != ""))
             {
                 Wpis1 wpis = new Wpis1(TextBox1.Text, TextBox2.Text, DateTime.Now, Request.UserHostAddress);
                 wpisy.Dodaj(wpis);
-                wpisy.ZapiszDoPlikuXml();
+                zapisano = wpisy.ZapiszDoPlikuXml();
                 ZapamietajNazweUżytkownika(TextBox1.Text);
             }
 
             WyświetlWpisy();
+            if (!zapisano)
+                Label1.Text = "<B>Błąd: wpisu nie udało się zapisać do pliku.</B><P>" + Label1.Text;
         }
 
         private void WyświetlWpisy()
