@@ -5,7 +5,7 @@
 # BEZ_BUDOWANIA=1 pomija budowanie. Ctrl+C zatrzymuje oba serwery.
 set -e
 repo=$(cd "$(dirname "$0")" && pwd)
-strona=$repo/src/Guestbook/WebApplication3
+strona=$repo/src/KsiegaGosci
 [ -n "$BEZ_BUDOWANIA" ] || dotnet build "$strona" -nologo -v q
 run=$(mktemp -d)
 sed -e "s|@PORT@|${PORT:-8080}|; s|@STRONA@|$strona|; s|@RUN@|$run|g" "$repo/nginx.conf" > "$run/nginx.conf"
