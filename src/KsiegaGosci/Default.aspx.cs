@@ -8,12 +8,12 @@ namespace KsiegaGosci
     {
         private bool odwróćKolejność = true;    // wyświetlanie od najnowszego wpisu
 
-        private Wpisy1 wpisy;
+        private WpisyXml wpisy;
 
         // wykonywane, kiedy człowiek wchodzi na stronę w przeglądarce
         protected void Page_Load(object sender, EventArgs e)
         {
-            wpisy = (Wpisy1)Application[Global.nazwaZmiennej_Wpisy];
+            wpisy = (WpisyXml)Application[Global.nazwaZmiennej_Wpisy];
             WyświetlWpisy();
 
             if (TextBox1.Text == "")
@@ -29,7 +29,7 @@ namespace KsiegaGosci
             bool zapisano = true;
             if ((TextBox1.Text != "") && (TextBox2.Text != ""))
             {
-                Wpis1 wpis = new Wpis1(TextBox1.Text, TextBox2.Text, DateTime.Now, Request.UserHostAddress);
+                WpisXml wpis = new WpisXml(TextBox1.Text, TextBox2.Text, DateTime.Now, Request.UserHostAddress);
                 wpisy.Dodaj(wpis);
                 zapisano = wpisy.ZapiszDoPlikuXml();
                 ZapamietajNazweUżytkownika(TextBox1.Text);
@@ -46,7 +46,7 @@ namespace KsiegaGosci
             string wpisyTekst = "Wpisy:<P>";
             for (int i = 0; i < wpisy.Ilość; i++)
             {
-                Wpis1 wpis = wpisy.PobierzWpis(i);
+                WpisXml wpis = wpisy.PobierzWpis(i);
                 string wpisTekst = "<B>" + HttpUtility.HtmlEncode(wpis.nazwaUżytkownika) + "</B><BR>" + HttpUtility.HtmlEncode(wpis.treścWpisu) + "<BR><I>Dodano: " + HttpUtility.HtmlEncode(wpis.data.ToString()) + ", " + HttpUtility.HtmlEncode(wpis.adresIP) + "</I><P>";
                 if (odwróćKolejność)
                     Label1.Text = wpisTekst + Label1.Text;

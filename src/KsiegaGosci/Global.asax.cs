@@ -11,7 +11,7 @@ namespace KsiegaGosci
         protected void Application_Start(object sender, EventArgs e)
         {
             DopiszDoPlikuLog("Aplikacja uruchamia się");
-            Wpisy1 wpisy = new Wpisy1();
+            WpisyXml wpisy = new WpisyXml();
             wpisy.CzytajZPlikuXml();
             Application.Add(nazwaZmiennej_Wpisy, wpisy);
             DopiszDoPlikuLog("Aplikacja została uruchamiona");

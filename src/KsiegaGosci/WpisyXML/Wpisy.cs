@@ -6,31 +6,31 @@ using System.Collections.Generic;
 namespace KsiegaGosci
 {
     // pojedynczy wpis do księgi gości
-    public struct Wpis1
+    public struct WpisXml
     {
         public string nazwaUżytkownika, treścWpisu, adresIP;
         public DateTime data;
 
-        public Wpis1(string _nazwaUżytkownika, string _treścWpisu, DateTime _data, string _adresIP)
+        public WpisXml(string _nazwaUżytkownika, string _treścWpisu, DateTime _data, string _adresIP)
         {
             nazwaUżytkownika = _nazwaUżytkownika;
             treścWpisu = _treścWpisu;
             data = _data;
             adresIP = _adresIP;
         }
-    }       // koniec struktury Wpis1
+    }       // koniec struktury WpisXml
 
 
 
     // kolekcja wszystkich wpisów do księgi gości
-    public class Wpisy1
+    public class WpisyXml
     {
         private string nazwaPliku = @"d:\Wpisy.xml";
 
-        private List<Wpis1> wpisy = new List<Wpis1>();
+        private List<WpisXml> wpisy = new List<WpisXml>();
 
         // dodaje wpis do kolekcji wszystkich wpisów
-        public void Dodaj(Wpis1 wpis)
+        public void Dodaj(WpisXml wpis)
         {
             wpisy.Add(wpis);
             ZapiszDoPlikuXml();
@@ -40,7 +40,7 @@ namespace KsiegaGosci
         public int Ilość { get { return wpisy.Count; } }
 
         // zwraca wpis o podanym indeksie
-        public Wpis1 PobierzWpis(int i)
+        public WpisXml PobierzWpis(int i)
         {
             return wpisy[i];
         }
@@ -59,7 +59,7 @@ namespace KsiegaGosci
                         new XElement("DataZapisuPliku", DateTime.Now.ToString())));
                 for (int i = 0; i < wpisy.Count; i++)
                 {
-                    Wpis1 wpis = wpisy[i];
+                    WpisXml wpis = wpisy[i];
                     xDocument.Root.Add(
                         new XElement("Wpis",
                             new XElement("NazwaUżytkownika", wpis.nazwaUżytkownika),
@@ -90,7 +90,7 @@ namespace KsiegaGosci
                 XDocument xDocument = XDocument.Load(nazwaPliku);
                 var tekstWpisy =
                     from wpis in xDocument.Descendants("Wpis")
-                    select new Wpis1
+                    select new WpisXml
                     (
                         wpis.Element("NazwaUżytkownika").Value,
                         wpis.Element("TreśćWpisu").Value,
@@ -108,5 +108,5 @@ namespace KsiegaGosci
                 return false;
             }
         }
-    }       // koniec klasy Wpisy1
+    }       // koniec klasy WpisyXml
 }
